@@ -316,17 +316,23 @@ namespace Axzkemkeeper
 
         public bool StartEnroll(int userId, int fingerId)
         {
-            return this.Ready() && this.Done(this._device.FindUser(userId) != null);
+            return this.Ready() && this.Done(this._device.StartEnroll(userId, fingerId));
         }
 
         public bool StartIdentify()
         {
-            return this.Ready() && this.Done(true);
+            return this.CancelOperation();
         }
 
         public bool CancelOperation()
         {
-            return this.Ready() && this.Done(true);
+            if (!this.Ready())
+            {
+                return false;
+            }
+
+            this._device.EndEnroll();
+            return this.Done(true);
         }
 
         #endregion
@@ -566,7 +572,13 @@ namespace Axzkemkeeper
 
         public bool ACUnlock(int machineNumber, int delay)
         {
-            return this.Ready() && this.Done(true);
+            if (!this.Ready())
+            {
+                return false;
+            }
+
+            this._device.Unlock();
+            return this.Done(true);
         }
 
         #endregion

@@ -70,6 +70,11 @@ namespace Axzkemkeeper
         /// </summary>
         public int CommKey;
 
+        private readonly Random _random = new Random();
+        private ZkUser _enrollUser;
+        private int _enrollFinger;
+        private int _enrollPlacings;
+
         /// <summary>
         /// Obtém o terminal de um endereço, criando-o na primeira vez.
         /// </summary>
@@ -110,6 +115,88 @@ namespace Axzkemkeeper
             ZkUser user;
             this.Users.TryGetValue(enrollNumber, out user);
             return user;
+        }
+
+        /// <summary>
+        /// Um funcionário se identifica no terminal: se é conhecido e está habilitado, a marcação vai para
+        /// o log; senão o terminal avisa que não o identificou.
+        /// </summary>
+        /// <param name="enrollNumber"></param>
+        /// <param name="verifyMethod">Modo de verificação (1: digital, 3: senha, 4: cartão...).</param>
+        /// <param name="attState">Estado da marcação (0: entrada, 1: saída...).</param>
+        public void Punch(int enrollNumber, int verifyMethod, int attState)
+        {
+            ZkUser user = this.FindUser(enrollNumber);
+
+            if (user == null || !user.Enabled)
+            {
+                this.Events.Enqueue(new _IZKEMEvents_OnVerifyEvent { userID = -1 });
+                return;
+            }
+
+            DateTime time = this.Clock;
+            this.Log.Add(new ZkLogRecord { EnrollNumber = enrollNumber, VerifyMode = verifyMethod, InOutMode = attState, DateTime = time });
+            this.Events.Enqueue(new _IZKEMEvents_OnAttTransactionEvent
+            {
+                enrollNumber = enrollNumber, verifyMethod = verifyMethod, attState = attState, year = time.Year,
+                month = time.Month, day = time.Day, hour = time.Hour, minute = time.Minute, second = time.Second
+            });
+        }
+
+        /// <summary>
+        /// Um cartão é apresentado ao leitor do terminal.
+        /// </summary>
+        /// <param name="cardNumber"></param>
+        public void ShowCard(int cardNumber)
+        {
+            this.Events.Enqueue(new _IZKEMEvents_OnHIDNumEvent { cardNumber = cardNumber });
+        }
+
+        /// <summary>
+        /// Um dedo é colocado no leitor; durante um cadastro (StartEnroll), a terceira leitura grava a
+        /// impressão digital do funcionário.
+        /// </summary>
+        /// <param name="score">Qualidade da leitura.</param>
+        public void PlaceFinger(int score)
+        {
+            this.Events.Enqueue(new _IZKEMEvents_OnFingerFeatureEvent { score = score });
+
+            if (this._enrollUser == null || ++this._enrollPlacings < 3)
+            {
+                return;
+            }
+
+            byte[] template = new byte[384];
+            this._random.NextBytes(template);
+            string templateData = Convert.ToBase64String(template);
+            this._enrollUser.Templates[this._enrollFinger] = templateData;
+            this.Events.Enqueue(new _IZKEMEvents_OnEnrollFingerEvent
+            {
+                enrollNumber = this._enrollUser.EnrollNumber, fingerIndex = this._enrollFinger, actionResult = 0, templateLength = templateData.Length
+            });
+            this._enrollUser = null;
+        }
+
+        internal bool StartEnroll(int enrollNumber, int fingerIndex)
+        {
+            this._enrollUser = this.FindUser(enrollNumber);
+            this._enrollFinger = fingerIndex;
+            this._enrollPlacings = 0;
+            return this._enrollUser != null;
+        }
+
+        internal void EndEnroll()
+        {
+            this._enrollUser = null;
+        }
+
+        /// <summary>
+        /// Abre a porta, que depois se fecha.
+        /// </summary>
+        internal void Unlock()
+        {
+            this.Events.Enqueue(new _IZKEMEvents_OnDoorEvent { eventType = 1 });
+            this.Events.Enqueue(new _IZKEMEvents_OnDoorEvent { eventType = 5 });
         }
     }
 }
