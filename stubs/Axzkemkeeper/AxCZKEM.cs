@@ -51,15 +51,15 @@ namespace Axzkemkeeper
         public bool Connect_Net(string ipAddress, int port)
         {
             IPAddress address;
+            ZkDevice device = IPAddress.TryParse(ipAddress, out address) && port > 0 ? ZkDevice.At(ipAddress, port) : null;
 
-            if (!IPAddress.TryParse(ipAddress, out address) || port <= 0
-                || ZkDevice.At(ipAddress, port).CommKey != this._commPassword)
+            if (device == null || device.CommKey != this._commPassword)
             {
                 this._lastError = -1;
                 return false;
             }
 
-            this._device = ZkDevice.At(ipAddress, port);
+            this._device = device;
             return this.Done(true);
         }
 
@@ -209,41 +209,17 @@ namespace Axzkemkeeper
 
         public bool EnableUser(int machineNumber, int enrollNumber, int eMachineNumber, int backupNumber, bool enable)
         {
-            ZkUser user = this.User(enrollNumber);
-
-            if (user == null)
-            {
-                return false;
-            }
-
-            user.Enabled = enable;
-            return this.Done(true);
+            return this.UpdateUser(enrollNumber, user => user.Enabled = enable);
         }
 
         public bool SetUserGroup(int machineNumber, int enrollNumber, int group)
         {
-            ZkUser user = this.User(enrollNumber);
-
-            if (user == null)
-            {
-                return false;
-            }
-
-            user.Group = group;
-            return this.Done(true);
+            return this.UpdateUser(enrollNumber, user => user.Group = group);
         }
 
         public bool SetUserTZStr(int machineNumber, int enrollNumber, string timeZones)
         {
-            ZkUser user = this.User(enrollNumber);
-
-            if (user == null)
-            {
-                return false;
-            }
-
-            user.TimeZones = timeZones;
-            return this.Done(true);
+            return this.UpdateUser(enrollNumber, user => user.TimeZones = timeZones);
         }
 
         #endregion
@@ -619,6 +595,22 @@ namespace Axzkemkeeper
             ZkUser user = this._device.FindUser(enrollNumber);
             this.Done(user != null);
             return user;
+        }
+
+        /// <summary>
+        /// Altera um funcionário do terminal conectado; false se ele não existe.
+        /// </summary>
+        private bool UpdateUser(int enrollNumber, Action<ZkUser> update)
+        {
+            ZkUser user = this.User(enrollNumber);
+
+            if (user == null)
+            {
+                return false;
+            }
+
+            update(user);
+            return this.Done(true);
         }
 
         private void Read(ZkUser user, ref string name, ref string password, ref int privilege, ref bool enabled)
