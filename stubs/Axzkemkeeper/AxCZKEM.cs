@@ -3,6 +3,7 @@
 // métodos e eventos que o driver usa.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Windows.Forms;
@@ -363,6 +364,22 @@ namespace Axzkemkeeper
             }
 
             this._device.Log.Clear();
+            return this.Done(true);
+        }
+
+        /// <summary>
+        /// Apaga as marcações entre as duas datas (yyyy-MM-dd HH:mm:ss), inclusive.
+        /// </summary>
+        public bool DeleteAttlogBetweenTheDate(int machineNumber, string startTime, string endTime)
+        {
+            if (!this.Ready())
+            {
+                return false;
+            }
+
+            DateTime start = DateTime.ParseExact(startTime, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            DateTime end = DateTime.ParseExact(endTime, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            this._device.Log.RemoveAll(record => record.DateTime >= start && record.DateTime <= end);
             return this.Done(true);
         }
 

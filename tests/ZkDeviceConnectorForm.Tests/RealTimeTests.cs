@@ -62,9 +62,10 @@ namespace ZkDeviceConnectorForm.Tests
             this.ConnectWithRealTimeReads();
 
             this._terminal.ShowCard(123456);
-            PumpUntil(() => cards.Count == 1, 5);
+            this._terminal.ShowCard(unchecked((int)3000000000));
+            PumpUntil(() => cards.Count == 2, 5);
 
-            Assert.Equal(new uint[] { 123456 }, cards);
+            Assert.Equal(new uint[] { 123456, 3000000000 }, cards);
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Xunit;
 using Driver = ZkDeviceConnectorForm.ZkDeviceConnectorForm;
 
@@ -80,18 +81,19 @@ namespace ZkDeviceConnectorForm.Tests
             this._driver.SetCardNumber(0, 777);
             Assert.True(this._driver.SetUserInfo(3, "Carla", "", 0, true, "0", "", ""));
             Assert.True(this._driver.SetEnrollData(1, 4, 3, "TPL4", 0));
+            Assert.True(this._driver.SetEnrollData(1, 9, 3, "TPL9", 0));
             Assert.True(this._driver.EnableUser(2, false));
             Assert.True(this._driver.SetUserGroup(2, "G", 5));
 
             DataRow ana = this._driver.GetUserInfo(1).Rows[0];
             Assert.Equal(new object[] { "1", "Ana", "11", 3, true, "123456" }, new[] { ana[0], ana[1], ana[2], ana[3], ana[4], ana[5] });
-            Assert.Equal("TPL4", ((DataTable)ana["FingerPrints"]).Rows[0]["Template"]);
+            Assert.Equal(new object[] { "TPL4", "TPL9" }, new[] { ((DataTable)ana["FingerPrints"]).Rows[0]["Template"], ((DataTable)ana["FingerPrints"]).Rows[1]["Template"] });
 
             DataTable all = this._driver.GetAllUserInfo();
             Assert.Equal(new[] { "1", "2", "3" }, new[] { all.Rows[0]["EnrollNumber"], all.Rows[1]["EnrollNumber"], all.Rows[2]["EnrollNumber"] });
             Assert.Equal(new object[] { "123456", "0", "777" }, new[] { all.Rows[0]["CardNumber"], all.Rows[1]["CardNumber"], all.Rows[2]["CardNumber"] });
             Assert.False((bool)all.Rows[1]["Enabled"]);
-            Assert.Equal(1, ((DataTable)all.Rows[0]["FingerPrints"]).Rows.Count);
+            Assert.Equal(2, ((DataTable)all.Rows[0]["FingerPrints"]).Rows.Count);
             Assert.Equal(0, ((DataTable)this._driver.GetAllUserInfo(false, false, false).Rows[0]["FingerPrints"]).Rows.Count);
             Assert.Equal(5, this._terminal.Users[2].Group);
 
@@ -140,6 +142,10 @@ namespace ZkDeviceConnectorForm.Tests
                 Assert.Equal(2, driver.GetNewRecords().Rows.Count);
                 Assert.Equal(new[] { NotImplemented }, this._errors);
 
+                DateTime january = new DateTime(2026, 1, 1);
+                Assert.Equal("1", driver.GetGeneralLogData(true, january, january.AddMonths(1)).Rows.Cast<DataRow>().Single()[0]);
+                Assert.True(driver.ClearLog(true, january, january.AddMonths(1)));
+                Assert.Equal(2, this._terminal.Log.Single().EnrollNumber);
                 Assert.True(driver.ClearLog(false, DateTime.Now, DateTime.Now));
                 Assert.Equal(0, driver.GetGeneralLogData(false, DateTime.Now, DateTime.Now).Rows.Count);
                 driver.Disconnect();
@@ -219,6 +225,7 @@ namespace ZkDeviceConnectorForm.Tests
             Assert.Equal("00000000" + "13301800" + new string('0', 40), this._terminal.TimeZones[5]);
             Assert.Equal(new string('0', 56), this._terminal.TimeZones[6]);
             Assert.True(this._driver.SetUserTZ(1, new ArrayList { 1, 2 }));
+            Assert.False(this._driver.SetUserTZ(99, new ArrayList { 1 }));
             Assert.Equal("1:2:3:4:5:6", this._terminal.Users[1].TimeZones);
             Assert.True(this._driver.SetGroupTZ(3, new ArrayList { 2 }));
             Assert.Equal("4:5:6", this._terminal.GroupTimeZones[3]);
@@ -243,6 +250,7 @@ namespace ZkDeviceConnectorForm.Tests
         public void CallsWhileNotConnected_AnswerFalseOrEmpty()
         {
             Assert.False(this._driver.EnableDevice(true));
+            Assert.False(this._driver.SetTZInfo(1, new Hashtable()));
             Assert.False(this._driver.SetUserInfo(1, "Ana", "", 0, true, "123", "", ""));
             Assert.Equal(0, this._driver.GetUserInfo(1).Rows.Count);
             Assert.Equal(-1, this._driver.GetDeviceStatus(2));

@@ -4,6 +4,7 @@ using DeviceConnections;
 using System;
 using System.Collections;
 using System.Data;
+using System.Globalization;
 using System.Threading;
 using static AccessUtils.AccessUtils;
 using static DeviceConnections.DeviceConnection;
@@ -177,7 +178,7 @@ namespace ZkDeviceConnectorForm
         /// <param name="e"></param>
         public void CtrlBioComm_OnHIDNum(object sender, _IZKEMEvents_OnHIDNumEvent e)
         {
-            base.RFIDCardVerify(this, new RFIDCardVerifyEventArgs(_idDevice, _name, _ip, Convert.ToUInt32(e.cardNumber)));
+            base.RFIDCardVerify(this, new RFIDCardVerifyEventArgs(_idDevice, _name, _ip, unchecked((uint)e.cardNumber)));
         }
 
         public void CtrlBioComm_OnKeyPress(object sender, _IZKEMEvents_OnKeyPressEvent e)
@@ -440,7 +441,10 @@ namespace ZkDeviceConnectorForm
 
             try
             {
-                result = _zkBioDevice.ClearGLog(this._machineNumber);
+                result = byPeriod
+                    ? _zkBioDevice.DeleteAttlogBetweenTheDate(this._machineNumber, startDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture),
+                        endDate.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture))
+                    : _zkBioDevice.ClearGLog(this._machineNumber);
             }
             catch
             {
@@ -620,7 +624,7 @@ namespace ZkDeviceConnectorForm
                     string templateData = string.Empty;
                     int tempLength = -1;
 
-                    for (int fingerNumber = 0; fingerNumber < 9; fingerNumber++)
+                    for (int fingerNumber = 0; fingerNumber < 10; fingerNumber++)
                     {
                         if (_zkBioDevice.GetUserTmpStr(this._machineNumber, dwEnrollNumber, fingerNumber, ref templateData, ref tempLength))
                         {
@@ -1000,14 +1004,17 @@ namespace ZkDeviceConnectorForm
                                 dateTimeLog = dateTimeLog.AddHours(this.AddHoursInDaylightSavings);
                             }
 
-                            retorno.Rows.Add(
-                                    dwEnrollNumber.ToString(),
-                                    dwVerifyMode,
-                                    dwEMachineNumber,
-                                    dwWorkCode,
-                                    dateTimeLog,
-                                    "-1",
-                                    -1);
+                            if (!byPeriod || (dateTimeLog >= startDate && dateTimeLog <= endDate))
+                            {
+                                retorno.Rows.Add(
+                                        dwEnrollNumber.ToString(),
+                                        dwVerifyMode,
+                                        dwEMachineNumber,
+                                        dwWorkCode,
+                                        dateTimeLog,
+                                        "-1",
+                                        -1);
+                            }
                         }
 
                         _zkBioDevice.GetLastError(ref idwErrorCode);
@@ -1209,7 +1216,10 @@ namespace ZkDeviceConnectorForm
             try
             {
                 base.GetZKListFormatedString(list);
-                _zkBioDevice.SetUserTZStr(this._machineNumber, enrollNumber, base.GetZKListFormatedString(list));
+                if (!_zkBioDevice.SetUserTZStr(this._machineNumber, enrollNumber, base.GetZKListFormatedString(list)))
+                {
+                    return false;
+                }
             }
             catch
             {
@@ -1292,7 +1302,10 @@ namespace ZkDeviceConnectorForm
             {
                 for (int i = 0; i < data.Length; i++)
                 {
-                    _zkBioDevice.SetTZInfo(this._machineNumber, timeZone + i, data[i]);
+                    if (!_zkBioDevice.SetTZInfo(this._machineNumber, timeZone + i, data[i]))
+                    {
+                        return false;
+                    }
                 }
             }
             catch
@@ -1413,7 +1426,7 @@ namespace ZkDeviceConnectorForm
                                 string templateData = string.Empty;
                                 int tempLength = -1;
 
-                                for (int fingerNumber = 0; fingerNumber < 9; fingerNumber++)
+                                for (int fingerNumber = 0; fingerNumber < 10; fingerNumber++)
                                 {
                                     if (_zkBioDevice.GetUserTmpStr(this._machineNumber, enrollNumber, fingerNumber, ref templateData, ref tempLength)
                                        && tempLength > 0)
