@@ -158,7 +158,7 @@ namespace ZkDeviceConnectorForm
             }
 
             base.EnrollFingerDevice(this, new EnrollFingerEventArgs(this._idDevice, this._name, this._ip, e.enrollNumber,
-                e.fingerIndex, e.templateLength, errorMessage.ToString(), DateTime.Now, e.actionResult, string.Empty));
+                e.fingerIndex, e.templateLength, errorMessage, DateTime.Now, e.actionResult, string.Empty));
         }
 
         public void CtrlBioComm_OnFinger(object sender, EventArgs e)
@@ -989,11 +989,11 @@ namespace ZkDeviceConnectorForm
                         if (_zkBioDevice.GetGeneralExtLogData(this._machineNumber, ref dwEnrollNumber, ref dwVerifyMode, ref dwEMachineNumber, ref dwYear,
                             ref dwMonth, ref dwDay, ref dwHour, ref dwMinute, ref dwSecond, ref dwWorkCode, ref dwTMachineNumber))
                         {
-                            System.DateTime dateTimeLog = System.DateTime.MinValue;
+                            DateTime dateTimeLog = DateTime.MinValue;
 
                             try
                             {
-                                dateTimeLog = new System.DateTime(dwYear, dwMonth, dwDay, dwHour, dwMinute, dwSecond);
+                                dateTimeLog = new DateTime(dwYear, dwMonth, dwDay, dwHour, dwMinute, dwSecond);
                             }
                             catch (Exception)
                             {
@@ -1215,7 +1215,6 @@ namespace ZkDeviceConnectorForm
 
             try
             {
-                base.GetZKListFormatedString(list);
                 if (!_zkBioDevice.SetUserTZStr(this._machineNumber, enrollNumber, base.GetZKListFormatedString(list)))
                 {
                     return false;
