@@ -613,11 +613,11 @@ namespace ZkDeviceConnectorForm
                 string password = string.Empty;
                 int privilage = -1;
                 bool enable = false;
-                String objCardNumber = string.Empty;
+                String cardNumber = string.Empty;
 
                 if (this._zkBioDevice.GetUserInfo(this._machineNumber, dwEnrollNumber, ref name, ref password, ref privilage, ref enable))
                 {
-                    DataTable digitalDigits = GenerateFingerTable();
+                    DataTable fingerPrints = GenerateFingerTable();
 
                     #region Retrieve finger print templates
 
@@ -628,7 +628,7 @@ namespace ZkDeviceConnectorForm
                     {
                         if (_zkBioDevice.GetUserTmpStr(this._machineNumber, dwEnrollNumber, fingerNumber, ref templateData, ref tempLength))
                         {
-                            digitalDigits.Rows.Add(
+                            fingerPrints.Rows.Add(
                                  fingerNumber,
                                  templateData,
                                  tempLength
@@ -637,10 +637,10 @@ namespace ZkDeviceConnectorForm
                     }
                     #endregion
 
-                    objCardNumber = "0";
-                    this._zkBioDevice.GetStrCardNumber(out objCardNumber);
+                    cardNumber = "0";
+                    this._zkBioDevice.GetStrCardNumber(out cardNumber);
 
-                    retorno.Rows.Add(dwEnrollNumber.ToString(), name, password, privilage, enable, objCardNumber, digitalDigits, true, 0, new DataTable(), new DataTable());
+                    retorno.Rows.Add(dwEnrollNumber.ToString(), name, password, privilage, enable, cardNumber, fingerPrints, true, 0, new DataTable(), new DataTable());
                 }
 
                 return retorno;
@@ -974,7 +974,7 @@ namespace ZkDeviceConnectorForm
 
                     while (idwErrorCode != 0)
                     {
-                        int dwTMachineNumber = -1;
+                        int dwReserved = -1;
                         int dwEnrollNumber = -1;
                         int dwVerifyMode = -1;
                         int dwYear = -1;
@@ -984,10 +984,10 @@ namespace ZkDeviceConnectorForm
                         int dwMinute = -1;
                         int dwSecond = -1;
                         int dwWorkCode = -1;
-                        int dwEMachineNumber = -1;
+                        int dwInOutMode = -1;
 
-                        if (_zkBioDevice.GetGeneralExtLogData(this._machineNumber, ref dwEnrollNumber, ref dwVerifyMode, ref dwEMachineNumber, ref dwYear,
-                            ref dwMonth, ref dwDay, ref dwHour, ref dwMinute, ref dwSecond, ref dwWorkCode, ref dwTMachineNumber))
+                        if (_zkBioDevice.GetGeneralExtLogData(this._machineNumber, ref dwEnrollNumber, ref dwVerifyMode, ref dwInOutMode, ref dwYear,
+                            ref dwMonth, ref dwDay, ref dwHour, ref dwMinute, ref dwSecond, ref dwWorkCode, ref dwReserved))
                         {
                             DateTime dateTimeLog = DateTime.MinValue;
 
@@ -1009,7 +1009,7 @@ namespace ZkDeviceConnectorForm
                                 retorno.Rows.Add(
                                         dwEnrollNumber.ToString(),
                                         dwVerifyMode,
-                                        dwEMachineNumber,
+                                        dwInOutMode,
                                         dwWorkCode,
                                         dateTimeLog,
                                         "-1",
@@ -1418,7 +1418,7 @@ namespace ZkDeviceConnectorForm
                         if (_zkBioDevice.GetAllUserInfo(this._machineNumber, ref enrollNumber, ref name, ref password, ref privilege, ref enabled))
                         {
                             #region Retrieve finger print templates
-                            DataTable digitalDigits = GenerateFingerTable();
+                            DataTable fingerPrints = GenerateFingerTable();
                             
                             if (getFingerPrints)
                             {
@@ -1430,7 +1430,7 @@ namespace ZkDeviceConnectorForm
                                     if (_zkBioDevice.GetUserTmpStr(this._machineNumber, enrollNumber, fingerNumber, ref templateData, ref tempLength)
                                        && tempLength > 0)
                                     {
-                                        digitalDigits.Rows.Add(
+                                        fingerPrints.Rows.Add(
                                              fingerNumber,
                                              templateData,
                                              tempLength,
@@ -1442,7 +1442,7 @@ namespace ZkDeviceConnectorForm
                             #endregion
 
                             this._zkBioDevice.GetStrCardNumber(out RFIDCardnumber);
-                            retorno.Rows.Add(enrollNumber.ToString(), name, password, privilege, enabled, RFIDCardnumber, digitalDigits, true, 0, new DataTable(), new DataTable());
+                            retorno.Rows.Add(enrollNumber.ToString(), name, password, privilege, enabled, RFIDCardnumber, fingerPrints, true, 0, new DataTable(), new DataTable());
                         }
                         else
                         {
